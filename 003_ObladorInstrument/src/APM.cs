@@ -376,7 +376,7 @@ namespace Oblador.Instrument
             {
                 // Queries relays 301..310; index i in the result stands for sensor i, and -1 means
                 // none is closed.
-                var values = agilent.GetFunction("ROUT:CLOS?", "301:310");
+                var values = agilent.GetFunction("ROUT:CLOS?", "301:310", null);
                 var activeChannelsCount = values.Count(i => i > 0);
                 
                 // More than one closed relay is treated as a fault instead of returning the first
@@ -392,7 +392,7 @@ namespace Oblador.Instrument
 
             set
             {
-                var values = agilent.GetFunction("ROUT:CLOS?", "301:310");
+                var values = agilent.GetFunction("ROUT:CLOS?", "301:310", null);
                 // Opens every other closed sensor relay before closing the new one, so two sensors
                 // are never connected together. A negative value only opens relays.
                 for (int i = 0; i < values.Length; i++ )

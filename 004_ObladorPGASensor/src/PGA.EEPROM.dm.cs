@@ -3,7 +3,7 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using System.Globalization;
-using BaseSensor;
+using BaseSensor_ns;
 
 namespace Oblador.PGASensor
 {
@@ -1509,9 +1509,9 @@ namespace Oblador.PGASensor
             result.DeviceType = (DeviceType)dt;
             // These device types switch on defInputMux. Any other type, including an unknown byte
             // value, leaves it false.
-            if (result.DeviceType == DeviceType.SA4021B || result.DeviceType == DeviceType.SA4021C ||
-                result.DeviceType == DeviceType.SA4035D || result.DeviceType == DeviceType.SA4035E ||
-                result.DeviceType == DeviceType.SA4035F || result.DeviceType == DeviceType.SA4035G)
+            if (result.DeviceType == DeviceType.OBLADOR15_052_054 || result.DeviceType == DeviceType.OBLADOR15_052 ||
+                result.DeviceType == DeviceType.OBLADOR15_057 || result.DeviceType == DeviceType.OBLADOR15_059 ||
+                result.DeviceType == DeviceType.OBLADOR13_078_0545V || result.DeviceType == DeviceType.OBLADOR13_0545V)
                 result.defInputMux = true;
             else
                 result.defInputMux = false;
@@ -1625,7 +1625,7 @@ namespace Oblador.PGASensor
             set { base.TempPoints = value; }
         }
 
-        BaseSensor.DeviceType IMemory.DeviceType
+        BaseSensor_ns.DeviceType IMemory.DeviceType
         {
             get { return base.DeviceType; }
             set { DeviceType = value; }
@@ -1696,7 +1696,7 @@ namespace Oblador.PGASensor
             return base.readkVz();
         }
 
-        LogPoint[] IMemory.Log
+        BaseSensor_ns.LogPoint[] IMemory.Log
         {
             get { return base.Log; }
             set { base.Log = value; }

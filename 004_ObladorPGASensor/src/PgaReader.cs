@@ -21,7 +21,7 @@ namespace Oblador.PGASensor
     /// <summary>
     /// Класс для работы с чипом PGA309 (Чтение/запись EEPROM) 
     /// </summary>
-    public class PgaReader : BaseSensor.BaseReader, BaseSensor.IReader, IDisposable
+    public class PgaReader : BaseSensor_ns.BaseReader, BaseSensor_ns.IReader, IDisposable
     {
         /// <summary>
         /// Pause in milliseconds after each EEPROM word write. It is taken only once the echo check
@@ -430,12 +430,12 @@ namespace Oblador.PGASensor
         /// <summary>
         /// Explicit interface members forward to the base class members of the same name.
         /// </summary>
-        void BaseSensor.IReader.setPort(string portName)
+        void BaseSensor_ns.IReader.setPort(string portName)
         {
             setPort(portName);
         }
 
-        void BaseSensor.IReader.Open()
+        void BaseSensor_ns.IReader.Open()
         {
             Open();
         }

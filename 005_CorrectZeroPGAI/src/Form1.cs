@@ -46,10 +46,10 @@ namespace CorrectZeroPGAI
             lbZeroCorrect.Text += " (" + l[1].ToString("F3") + ")";
 
             // Rebinds to the FirstTestData list of the sensor passed in. Columns come from the
-            // designer, with AutoGenerateColumns off.
+            // designer, with AutoGenerateColumns off. The array itself is bound, since Mono's grid
+            // binds only lists, not an object with a DataMember.
             dataGridView1.DataBindings.Clear();
-            dataGridView1.DataMember = "FirstTestData";
-            dataGridView1.DataSource = ps;
+            dataGridView1.DataSource = ps.FirstTestData;
         }
 
         public Form1()

@@ -1,15 +1,8 @@
 using System;
 using System.Windows.Forms;
-using AnalogCalibratorLang;
 using BaseSensor_ns;
-using DeviceList;
-using DLL_PGASensor_ns;
-using Error;
 using Oblador.AnalogCalibrator;
 using Oblador.Controls;
-using Ports;
-using CalibratorCripts;
-using ProgressWorker;
 
 namespace CorrectZeroPGAI
 {
@@ -23,31 +16,31 @@ namespace CorrectZeroPGAI
         {
             switch (dt)
             {
-                case DeviceType.PPD:
-                case DeviceType.APGD:
-                case DeviceType.Cap_APGD:
-                case DeviceType.PRPS3Cap:
-                case DeviceType.PRPS3Cap350:
+                case DeviceType.OBLADOR13:
+                case DeviceType.OBLADOR13_deph:
+                case DeviceType.OBLADOR15:
+                case DeviceType.OBLADOR13_R3SMD:
+                case DeviceType.OBLADOR15_R3SMD:
                     return new[] { 4.0, 20.0 };
-                case DeviceType.CVG_OneCapacity:
-                case DeviceType.CVG_OneInductivity:
-                case DeviceType.CVG_DoubleCapacity:
-                case DeviceType.CVG_CapacityAndInductiveDC:
+                case DeviceType.OBLADOR15_051_054:
+                case DeviceType.OBLADOR15_051:
+                case DeviceType.OBLADOR15_055:
+                case DeviceType.OBLADOR15_058:
                     return new[] { 0.4, 2 };
-                case DeviceType.ELPD_DC:
-                case DeviceType.ELPD_AC:
-                case DeviceType.PRPS3:
-                case DeviceType.PRMP6D:
-                case DeviceType.KGD1Cap:
-                case DeviceType.ELPD350_DC:
+                case DeviceType.OBLADOR15_052_054:
+                case DeviceType.OBLADOR15_052:
+                case DeviceType.OBLADOR15_057:
+                case DeviceType.OBLADOR15_059:
+                case DeviceType.OBLADOR13_078_0545V:
+                case DeviceType.OBLADOR13_0545V:
                     return new[] { 0.5, 4.5 };
-                case DeviceType.KGD1:
+                case DeviceType.OBLADOR13_078_16V:
                     return new[] { 1.0, 6.0 };
-                case DeviceType.BCPD:
+                case DeviceType.OBLADOR13_078_15V:
                     return new[] { 1.0, 5.0 };
-                case DeviceType.BSPD:
+                case DeviceType.OBLADOR13_078_05V:
                     return new[] { 0, 5.0 };
-                case DeviceType.PM265:
+                case DeviceType.OBLADOR13_078_010V:
                     return new[] { 0, 10.0 };
                 default:
                     throw new ApplicationException(LangVisualizer.UnknownSensorType);

@@ -7,28 +7,6 @@ using System.Linq;
 namespace Oblador.PGASensor.Registers
 {
     /// <summary>
-    /// Генератор автокоррекции нуля предварительного PGA и  грубого сдвига
-    /// </summary>
-    public enum CLK_CFG
-    {
-        /// <summary>
-        /// Схема заблокирована
-        /// </summary>
-        [Description("Схема заблокирована")]
-        Block = 0,
-        /// <summary>
-        /// Только автозамер нуля
-        /// </summary>
-        [Description("Только автозамер нуля")]
-        Offset = 1,
-        /// <summary>
-        /// Автозамер нуля + ЦАП грубого сдвига
-        /// </summary>
-        [Description("Автозамер нуля + ЦАП грубого сдвига")]
-        OffsetPlusCoarse = 2,
-    }
-
-    /// <summary>
     /// Field values are set with Enum.ToObject, so bit 0 maps to x1 and bit 1 to x2.
     /// </summary>
     public enum ADC2X

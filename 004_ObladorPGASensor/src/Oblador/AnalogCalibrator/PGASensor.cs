@@ -16,31 +16,31 @@ namespace Oblador.AnalogCalibrator {
         /// </summary>
         private static double[] DeviceTypeToRange(DeviceType dt) {
             switch (dt) {
-                case DeviceType.DD1:
-                case DeviceType.DDM1:
-                case DeviceType.DI:
-                case DeviceType.HDD1:
-                case DeviceType.HDM1:
+                case DeviceType.OBLADOR13:
+                case DeviceType.OBLADOR13_deph:
+                case DeviceType.OBLADOR15:
+                case DeviceType.OBLADOR13_R3SMD:
+                case DeviceType.OBLADOR15_R3SMD:
                     return new double[] { 4, 20 };
-                case DeviceType.DD2:
-                case DeviceType.DD3:
-                case DeviceType.DD4:
-                case DeviceType.HDD2:
+                case DeviceType.OBLADOR15_051_054:
+                case DeviceType.OBLADOR15_051:
+                case DeviceType.OBLADOR15_055:
+                case DeviceType.OBLADOR15_058:
                     return new double[] { 0.4, 2 };
-                case DeviceType.DD2M:
-                case DeviceType.DD3M:
-                case DeviceType.DD4M:
-                case DeviceType.HDD3:
-                case DeviceType.HDD2M:
-                case DeviceType.HDD3M:
+                case DeviceType.OBLADOR15_052_054:
+                case DeviceType.OBLADOR15_052:
+                case DeviceType.OBLADOR15_057:
+                case DeviceType.OBLADOR15_059:
+                case DeviceType.OBLADOR13_078_0545V:
+                case DeviceType.OBLADOR13_0545V:
                     return new double[] { 0.5, 4.5 };
-                case DeviceType.DD5:
+                case DeviceType.OBLADOR13_078_16V:
                     return new double[] { 1, 6 };
-                case DeviceType.DD5M:
+                case DeviceType.OBLADOR13_078_15V:
                     return new double[] { 1, 5 };
-                case DeviceType.DD6:
+                case DeviceType.OBLADOR13_078_05V:
                     return new double[] { 0, 5 };
-                case DeviceType.АИР20_М2_1_DD7:
+                case DeviceType.OBLADOR13_078_010V:
                     return new double[] { 0, 10 };
                 default:
                     throw new ApplicationException("Неизвестный тип датчика");
@@ -222,29 +222,29 @@ namespace Oblador.AnalogCalibrator {
             double nominalZero;
             DeviceType dt = memory.DeviceType;
             switch (dt) {
-                case DeviceType.DD1:
-                case DeviceType.DDM1:
-                case DeviceType.DI:
-                case DeviceType.HDD1:
-                case DeviceType.HDM1:
+                case DeviceType.OBLADOR13:
+                case DeviceType.OBLADOR13_deph:
+                case DeviceType.OBLADOR15:
+                case DeviceType.OBLADOR13_R3SMD:
+                case DeviceType.OBLADOR15_R3SMD:
                     nominalZero = 4; break;
-                case DeviceType.DD2:
-                case DeviceType.DD3:
-                case DeviceType.DD4:
-                case DeviceType.HDD2:
+                case DeviceType.OBLADOR15_051_054:
+                case DeviceType.OBLADOR15_051:
+                case DeviceType.OBLADOR15_055:
+                case DeviceType.OBLADOR15_058:
                     nominalZero = 0.4; break;
-                case DeviceType.DD2M:
-                case DeviceType.DD3M:
-                case DeviceType.DD4M:
-                case DeviceType.HDD3:
-                case DeviceType.HDD2M:
-                case DeviceType.HDD3M:
+                case DeviceType.OBLADOR15_052_054:
+                case DeviceType.OBLADOR15_052:
+                case DeviceType.OBLADOR15_057:
+                case DeviceType.OBLADOR15_059:
+                case DeviceType.OBLADOR13_078_0545V:
+                case DeviceType.OBLADOR13_0545V:
                     nominalZero = 0.5; break;
-                case DeviceType.DD5:
-                case DeviceType.DD5M:
+                case DeviceType.OBLADOR13_078_16V:
+                case DeviceType.OBLADOR13_078_15V:
                     nominalZero = 1; break;
-                case DeviceType.DD6:
-                case DeviceType.АИР20_М2_1_DD7:
+                case DeviceType.OBLADOR13_078_05V:
+                case DeviceType.OBLADOR13_078_010V:
                     nominalZero = 0; break;
                 default:
                     throw new ApplicationException("Неизвестный тип датчика. Не получается определить номинальный диапазон.");
@@ -282,30 +282,30 @@ namespace Oblador.AnalogCalibrator {
             double range;
             // Nominal span per type; it must equal high minus low in DeviceTypeToRange.
             switch (memory.DeviceType) {
-                case DeviceType.DD1:
-                case DeviceType.DDM1:
-                case DeviceType.DI:
-                case DeviceType.HDD1:
-                case DeviceType.HDM1:
+                case DeviceType.OBLADOR13:
+                case DeviceType.OBLADOR13_deph:
+                case DeviceType.OBLADOR15:
+                case DeviceType.OBLADOR13_R3SMD:
+                case DeviceType.OBLADOR15_R3SMD:
                     range = 16; break;
-                case DeviceType.DD2:
-                case DeviceType.DD3:
-                case DeviceType.DD4:
-                case DeviceType.HDD2:
+                case DeviceType.OBLADOR15_051_054:
+                case DeviceType.OBLADOR15_051:
+                case DeviceType.OBLADOR15_055:
+                case DeviceType.OBLADOR15_058:
                     range = 1.6; break;
-                case DeviceType.DD2M:
-                case DeviceType.DD3M:
-                case DeviceType.DD4M:
-                case DeviceType.HDD3:
-                case DeviceType.HDD2M:
-                case DeviceType.HDD3M:
+                case DeviceType.OBLADOR15_052_054:
+                case DeviceType.OBLADOR15_052:
+                case DeviceType.OBLADOR15_057:
+                case DeviceType.OBLADOR15_059:
+                case DeviceType.OBLADOR13_078_0545V:
+                case DeviceType.OBLADOR13_0545V:
                     range = 4; break;
-                case DeviceType.DD5:
-                case DeviceType.DD6:
+                case DeviceType.OBLADOR13_078_16V:
+                case DeviceType.OBLADOR13_078_05V:
                     range = 5; break;
-                case DeviceType.DD5M:
+                case DeviceType.OBLADOR13_078_15V:
                     range = 4; break;
-                case DeviceType.АИР20_М2_1_DD7:
+                case DeviceType.OBLADOR13_078_010V:
                     range = 10; break;
                 default:
                     throw new ApplicationException("Неизвестный тип датчика. Не получается определить номинальный диапазон.");
@@ -760,7 +760,7 @@ namespace Oblador.AnalogCalibrator {
             get { return base.isAbs; }
         }
 
-        LogPoint[] ISensor.Log {
+        BaseSensor_ns.LogPoint[] ISensor.Log {
             get {
                 return base.Log;
             }
