@@ -161,6 +161,9 @@ namespace CorrectZeroPGAI
                 }
                 catch (Exception e)
                 {
+                    // Mono's Invoke wraps what ShowData throws; the message shown is the sensor's own.
+                    if (e is System.Reflection.TargetInvocationException)
+                        e = e.InnerException;
                     View.Invoke(new MethodInvoker(() =>
                     {
                         MessageBox.Show(View, string.Format("Ошибка датчика №{0} (ТП {1}): {2}", sensor.Index + 1, sensor.TpNumber, e.Message), "",

@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace CorrectZeroPGAI.Tests
+{
+    /// <summary>
+    /// Form1 with a Presenter, as Program joins them, shown on a UI thread of its own. Message boxes
+    /// that open meanwhile are answered with Answer, and their texts are kept in Boxes.
+    /// </summary>
+    sealed class Window
+    {
+        public readonly List<string> Boxes = new List<string>();
+        public DialogResult Answer = DialogResult.OK;
+        public Form1 Form;
+
+        /// <summary>
+        /// One UI thread for every test: Mono's WindowsFormsSynchronizationContext posts to the
+        /// thread that first created it, so a second UI thread would never see ProgressWorker finish.
+        /// </summary>
+        private static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+
+        static Window()
+        {
+            var thread = new Thread(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+                foreach (var action in work.GetConsumingEnumerable())
+                    action();
+            }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+        }
+
+        public static Window Run(Action<Window> body)
+        {
+            var window = new Window();
+            Exception error = null;
+            using (var done = new ManualResetEventSlim())
+            {
+                work.Add(() =>
+                {
+                    var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                    timer.Tick += (s, e) => window.AnswerBoxes();
+                    timer.Start();
+                    try
+                    {
+                        window.Form = new Form1();
+                        new Presenter(window.Form);
+                        window.Form.Show();
+                        body(window);
+                    }
+                    catch (Exception e)
+                    {
+                        error = e;
+                    }
+                    timer.Dispose();
+                    window.Form.Dispose();
+                    done.Set();
+                });
+                done.Wait();
+            }
+            if (error != null)
+                ExceptionDispatchInfo.Capture(error).Throw();
+            return window;
+        }
+
+        public string Text(string control)
+        {
+            return Form.Controls.Find(control, true)[0].Text;
+        }
+
+        public void Type(string control, string text)
+        {
+            Form.Controls.Find(control, true)[0].Text = text;
+        }
+
+        /// <summary>
+        /// Calls a button's Click handler, as a click on it does.
+        /// </summary>
+        public void Click(string handler)
+        {
+            typeof(Form1).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Form, new object[] { null, EventArgs.Empty });
+        }
+
+        private void AnswerBoxes()
+        {
+            foreach (Form f in Application.OpenForms)
+            {
+                var text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                if (text == null || f.DialogResult != DialogResult.None)
+                    continue;
+                Boxes.Add(text.GetValue(f) as string);
+                f.DialogResult = Answer;
+                return;
+            }
+        }
+    }
+}
