@@ -21,7 +21,7 @@ namespace Oblador.PGASensor
     /// <summary>
     /// Класс для работы с чипом PGA309 (Чтение/запись EEPROM) 
     /// </summary>
-    public class PgaReader : BaseSensor_ns.BaseReader, BaseSensor_ns.IReader, IDisposable
+    public class PgaReader : BaseSensor_ns.BaseReader, BaseSensor_ns.IReader, IPgaReader, IDisposable
     {
         /// <summary>
         /// Pause in milliseconds after each EEPROM word write. It is taken only once the echo check
@@ -443,6 +443,84 @@ namespace Oblador.PGASensor
         void IDisposable.Dispose()
         {
             Dispose();
+        }
+
+        #endregion
+
+        #region IPgaReader Members
+
+        /// <summary>
+        /// Explicit interface members forward to what this class already has.
+        /// </summary>
+        void IPgaReader.Open()
+        {
+            Open();
+        }
+
+        void IPgaReader.Close()
+        {
+            Close();
+        }
+
+        string IPgaReader.PortName
+        {
+            get { return PortName; }
+            set { setPort(value); }
+        }
+
+        void IPgaReader.WriteToPGARegister(ushort register, byte address)
+        {
+            WriteToPGARegister(register, address);
+        }
+
+        ushort IPgaReader.ReadFromPGARegister(byte address)
+        {
+            return ReadFromPGARegister(address);
+        }
+
+        int IPgaReader.ReadNumTp()
+        {
+            return readNumTp();
+        }
+
+        ushort IPgaReader.ReadkVz()
+        {
+            return readkVz();
+        }
+
+        ushort IPgaReader.ReadCalibratedkVz()
+        {
+            return readCalibratedkVz();
+        }
+
+        Stream IPgaReader.ReadAllEeprom(ushort length)
+        {
+            return ReadAllEeprom(length);
+        }
+
+        Stream IPgaReader.FastReadEepromMin(ushort length)
+        {
+            return ReadAllEeprom(length);
+        }
+
+        void IPgaReader.WriteEepromZero()
+        {
+            WriteEepromZero();
+        }
+
+        int IPgaReader.WriteEepromChanges(Stream newStream, Stream originalStream, ushort offset, ushort count)
+        {
+            return WriteMemoryChanges(newStream, originalStream, offset, count);
+        }
+
+        void IPgaReader.EraseEeprom(ushort length)
+        {
+            EraseEeprom(length);
+        }
+
+        void IPgaReader.WriteAllEeprom(Stream stream)
+        {
+            WriteAllMemory(stream);
         }
 
         #endregion

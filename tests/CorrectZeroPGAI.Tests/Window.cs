@@ -37,36 +37,47 @@ namespace CorrectZeroPGAI.Tests
             thread.Start();
         }
 
-        public static Window Run(Action<Window> body)
+        /// <summary>
+        /// Runs the action on the UI thread and throws what it threw.
+        /// </summary>
+        public static void Ui(Action action)
         {
-            var window = new Window();
             Exception error = null;
             using (var done = new ManualResetEventSlim())
             {
                 work.Add(() =>
                 {
-                    var timer = new System.Windows.Forms.Timer { Interval = 100 };
-                    timer.Tick += (s, e) => window.AnswerBoxes();
-                    timer.Start();
                     try
                     {
-                        window.Form = new Form1();
-                        new Presenter(window.Form);
-                        window.Form.Show();
-                        body(window);
+                        action();
                     }
                     catch (Exception e)
                     {
                         error = e;
                     }
-                    timer.Dispose();
-                    window.Form.Dispose();
                     done.Set();
                 });
                 done.Wait();
             }
             if (error != null)
                 ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        public static Window Run(Action<Window> body)
+        {
+            var window = new Window();
+            Ui(() =>
+            {
+                using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+                using (window.Form = new Form1())
+                {
+                    timer.Tick += (s, e) => window.AnswerBoxes();
+                    timer.Start();
+                    new Presenter(window.Form);
+                    window.Form.Show();
+                    body(window);
+                }
+            });
             return window;
         }
 
