@@ -21,8 +21,8 @@ namespace Oblador.PGASensor {
         }
 
 	/// <summary>
-	/// Prefers the smallest positive value; a negative value is taken only while no positive one
-	/// has been chosen. Zero values are never picked.
+	/// Prefers the smallest positive value; a negative value is taken only while nothing has been
+	/// chosen yet. Zero values are never picked.
 	/// </summary>
 	public static T MinItemMoreValue<T>(this IEnumerable<T> ienumerable, Func<T, double> selector) {
 	    double min = double.MaxValue;
@@ -33,7 +33,7 @@ namespace Oblador.PGASensor {
 		    min = select;
 		    result = item;
 		}
-		if (select < 0 && min > 0) {
+		if (select < 0 && min == double.MaxValue) {
 		    min = select;
 		    result = item;
 		}

@@ -31,5 +31,41 @@ namespace CorrectZeroPGAI.Tests
             bytes[20] ^= 1;
             Assert.Equal("Ошибка контрольной суммы 2", EepromData.Parse(new MemoryStream(bytes)).checkControlSum());
         }
+
+        [Fact]
+        public void CheckValidNamesTheFirstRegisterAndEachFailedGroupAndRestoreKeepsOnlyValidImages()
+        {
+            var sample = Pga309.Sample();
+            EepromData.CheckValid(new MemoryStream(sample));
+
+            var image = (byte[])sample.Clone();
+            image[2] = 7;
+            var first = Assert.Throws<PgaEepromFirstRegException>(() => EepromData.CheckValid(new MemoryStream(image)));
+            Assert.Equal("Неверное значение первого регистра № 1 (7)", first.Message);
+            Assert.NotNull(EepromData.Restore(new MemoryStream(image)));
+
+            var groups = new[] { 6, 20, 128, 216 };
+            for (int i = 0; i < groups.Length; i++)
+            {
+                image = (byte[])sample.Clone();
+                image[groups[i]] ^= 1;
+                var e = Assert.Throws<PgaEepromChecksumException>(() => EepromData.CheckValid(new MemoryStream(image)));
+                Assert.Equal((ChecksumType)i, e.Type);
+                Assert.Null(EepromData.Restore(new MemoryStream(image)));
+            }
+        }
+
+        [Fact]
+        public void HexStringAndDatabaseRecordOfAnImage()
+        {
+            var sample = Pga309.Sample();
+            var hex = new HexString(new MemoryStream(sample)).ToString();
+            Assert.StartsWith("0000: 5449 0000 0000 0480 1100 0000 0000 9636 " + System.Environment.NewLine + "0008: 0000 7530 8000 03E8 ", hex);
+            Assert.Equal(15, hex.Split(new[] { ':' }).Length - 1);
+
+            var record = new PGA309SensorRecord(new MemoryStream(sample));
+            Assert.Equal(12345, record.Serial);
+            Assert.Equal(sample, ((MemoryStream)record.GetEepromStream()).ToArray());
+        }
     }
 }

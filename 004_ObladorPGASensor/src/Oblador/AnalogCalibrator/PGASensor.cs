@@ -84,8 +84,8 @@ namespace Oblador.AnalogCalibrator {
                 result[1] = ps.Log[0].ZeroAdjustmentDAC - ps.Log[1].ZeroAdjustmentDAC;
             }
             else {
-                result[1] = ps.Log[1].ZeroAdjustmentDAC - ps.Log[0].ZeroAdjustmentDAC;
-                result[0] = ps.Log[2].ZeroAdjustmentDAC - ps.Log[1].ZeroAdjustmentDAC;
+                result[0] = ps.Log[1].ZeroAdjustmentDAC - ps.Log[0].ZeroAdjustmentDAC;
+                result[1] = ps.Log[2].ZeroAdjustmentDAC - ps.Log[1].ZeroAdjustmentDAC;
             }
             result[0] += margin;
             result[1] += margin;
