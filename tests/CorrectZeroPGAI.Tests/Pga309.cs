@@ -15,10 +15,9 @@ namespace CorrectZeroPGAI.Tests
     /// </summary>
     sealed class Pga309 : IDisposable
     {
-        public static readonly string Root = FindRoot();
+        private static readonly string Root = FindRoot();
         private readonly Process stub;
         public readonly string ImagePath = Path.GetTempFileName();
-        public readonly string Port;
         public readonly PgaReader Reader;
 
         public Pga309(byte[] image, int tempAdc = 0)
@@ -27,8 +26,7 @@ namespace CorrectZeroPGAI.Tests
             stub = Process.Start(new ProcessStartInfo("python3",
                 string.Format("\"{0}\" \"{1}\" --temp {2}", Path.Combine(Root, "stubs/pga309/pga309.py"), ImagePath, tempAdc))
                 { UseShellExecute = false, RedirectStandardOutput = true });
-            Port = stub.StandardOutput.ReadLine();
-            Reader = new PgaReader(Port);
+            Reader = new PgaReader(stub.StandardOutput.ReadLine());
             Reader.Open();
             BaseMemory.setReader(Reader);
         }

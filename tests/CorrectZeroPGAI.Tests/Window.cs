@@ -9,7 +9,7 @@ using System.Windows.Forms;
 namespace CorrectZeroPGAI.Tests
 {
     /// <summary>
-    /// Form1 with a Presenter, as Program joins them, shown on a UI thread of its own. Message boxes
+    /// Form1 with a Presenter, as Program joins them, shown on the tests' one UI thread. Message boxes
     /// that open meanwhile are answered with Answer, and their texts are kept in Boxes.
     /// </summary>
     sealed class Window
