@@ -103,6 +103,8 @@ namespace Oblador.Controls
                 }
 
 
+                // A closed dialog keeps its window handle until it is disposed.
+                Pf.Dispose();
                 Pf = null;
                 UIContext = null;
             }

@@ -435,9 +435,8 @@ namespace Oblador.Instrument
         /// <exception cref="Exception"></exception>
         public override void Connect()
         {
-            // Errors from base.Connect reach the caller; errors in the resistance step are
-            // swallowed after disconnecting, which leaves Impedance null and isConnected still
-            // true.
+            // Errors from base.Connect reach the caller; an error in the resistance step
+            // disconnects the unit and reaches the caller too.
             base.Connect();
             try
             {
@@ -453,7 +452,8 @@ namespace Oblador.Instrument
             }
             catch
             {
-                agilent.Disconnect();
+                DisConnect();
+                throw;
             }
         }
 

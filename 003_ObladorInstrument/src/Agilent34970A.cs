@@ -180,6 +180,7 @@ namespace Oblador.Instrument
         public float[] Read()
         {
             Port.DiscardInBuffer();
+            lock (Port) sb = new StringBuilder();
             Port.WriteLine("READ?");
             // Any non-numeric field in the reply makes float.Parse throw; an empty reply throws
             // too.
@@ -216,6 +217,8 @@ namespace Oblador.Instrument
         public void SendFunction(string fullFunction, string ch_list)
         {
             Port.DiscardInBuffer();
+            // The reply buffer is reset before the write, so a quick reply is kept for ReadLine.
+            lock (Port) sb = new StringBuilder();
             // The list is wrapped as (@list); "101:103" becomes "(@101:103)".
             Port.WriteLine(string.Format("{0} (@{1})", fullFunction, ch_list));
         }
@@ -271,10 +274,8 @@ namespace Oblador.Instrument
         {
             lock (Port)
             {
-                // The buffer is reset before waiting, so data received before this call is
-                // dropped.
+                // The timeout counts from here; the buffer was reset when the query was written.
                 addTime = DateTime.Now;
-                sb = new StringBuilder();
             }
             while (true)
             {

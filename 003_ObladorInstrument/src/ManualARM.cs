@@ -39,11 +39,13 @@ namespace Oblador.Instrument
             set
             {
                 // Asks the operator every time, even if the voltage is already set; Cancel leaves
-                // powerVolts unchanged.
+                // powerVolts unchanged. The voltage is shown as its Description text, e.g. "3.3".
+                var volts = ((System.ComponentModel.DescriptionAttribute)typeof(SensorPower).GetField(value.ToString())
+                    .GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false)[0]).Description;
                 Invoke(new MethodInvoker(() =>
                                              {
                                                  
-                                                 if (MessageBox.Show(OwnerForm, string.Format("Установите напряжение питания {0} Вольт", value),
+                                                 if (MessageBox.Show(OwnerForm, string.Format("Установите напряжение питания {0} Вольт", volts),
                                                                      Application.ProductName, MessageBoxButtons.OKCancel) == DialogResult.OK)
                                                      powerVolts = value;
                                                  else

@@ -34,12 +34,12 @@ namespace Oblador.Instrument
         private const float MaxDiscVoltage = 0.1f;
 
         /// <summary>
-        /// portName is not used here; the port keeps the default SerialPort name until PortName is
-        /// set.
+        /// The device is connected on portName.
         /// </summary>
         public TermoStabARM(string portName)
         {
             agilent = new Agilent34970A();
+            agilent.Port.PortName = portName;
         }
 
         /// <summary>
@@ -94,9 +94,9 @@ namespace Oblador.Instrument
         {
             get
             {
-                // Always checks all 20 Ur channels (211:220,311:320), using whatever Range was
-                // last set.
+                // Always checks all 20 Ur channels (211:220,311:320) on the Ur voltage range.
                 string ch_list = GetChanList(C1Ur, C2Ur, 20);
+                agilent.Range = UrRange;
                 // Positive infinity is sent as MAX resolution for a fast check.
                 agilent.Resolution = float.PositiveInfinity;
                 return

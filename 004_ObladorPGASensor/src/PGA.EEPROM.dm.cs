@@ -324,7 +324,7 @@ namespace Oblador.PGASensor
 
         /// <summary>
         /// Writes every field as key=value pairs separated by ':', in memory order. It uses fixed
-        /// indices, so it needs at least 17 temperature points and 4 log entries. Booleans are
+        /// indices: 4 log entries and 17 temperature points, or 9 for a 3D device. Booleans are
         /// written as 1 or 0, and decimals in the current culture format.
         /// </summary>
         public string Serialize()
@@ -415,61 +415,64 @@ namespace Oblador.PGASensor
             s.Append("GainAdjustmentDAC8=").Append(TempPoints[8].GainAdjustmentDAC);
             s.Append(":");
 
-            s.Append("Index9=").Append(TempPoints[9].Index);
-            s.Append(":");
-            s.Append("ZeroAdjustmentDAC9=").Append(TempPoints[9].ZeroAdjustmentDAC);
-            s.Append(":");
-            s.Append("GainAdjustmentDAC9=").Append(TempPoints[9].GainAdjustmentDAC);
-            s.Append(":");
+            if (TempPoints.Length > 9)
+            {
+                s.Append("Index9=").Append(TempPoints[9].Index);
+                s.Append(":");
+                s.Append("ZeroAdjustmentDAC9=").Append(TempPoints[9].ZeroAdjustmentDAC);
+                s.Append(":");
+                s.Append("GainAdjustmentDAC9=").Append(TempPoints[9].GainAdjustmentDAC);
+                s.Append(":");
 
-            s.Append("Index10=").Append(TempPoints[10].Index);
-            s.Append(":");
-            s.Append("ZeroAdjustmentDAC10=").Append(TempPoints[10].ZeroAdjustmentDAC);
-            s.Append(":");
-            s.Append("GainAdjustmentDAC10=").Append(TempPoints[10].GainAdjustmentDAC);
-            s.Append(":");
+                s.Append("Index10=").Append(TempPoints[10].Index);
+                s.Append(":");
+                s.Append("ZeroAdjustmentDAC10=").Append(TempPoints[10].ZeroAdjustmentDAC);
+                s.Append(":");
+                s.Append("GainAdjustmentDAC10=").Append(TempPoints[10].GainAdjustmentDAC);
+                s.Append(":");
 
-            s.Append("Index11=").Append(TempPoints[11].Index);
-            s.Append(":");
-            s.Append("ZeroAdjustmentDAC11=").Append(TempPoints[11].ZeroAdjustmentDAC);
-            s.Append(":");
-            s.Append("GainAdjustmentDAC11=").Append(TempPoints[11].GainAdjustmentDAC);
-            s.Append(":");
+                s.Append("Index11=").Append(TempPoints[11].Index);
+                s.Append(":");
+                s.Append("ZeroAdjustmentDAC11=").Append(TempPoints[11].ZeroAdjustmentDAC);
+                s.Append(":");
+                s.Append("GainAdjustmentDAC11=").Append(TempPoints[11].GainAdjustmentDAC);
+                s.Append(":");
 
-            s.Append("Index12=").Append(TempPoints[12].Index);
-            s.Append(":");
-            s.Append("ZeroAdjustmentDAC12=").Append(TempPoints[12].ZeroAdjustmentDAC);
-            s.Append(":");
-            s.Append("GainAdjustmentDAC12=").Append(TempPoints[12].GainAdjustmentDAC);
-            s.Append(":");
+                s.Append("Index12=").Append(TempPoints[12].Index);
+                s.Append(":");
+                s.Append("ZeroAdjustmentDAC12=").Append(TempPoints[12].ZeroAdjustmentDAC);
+                s.Append(":");
+                s.Append("GainAdjustmentDAC12=").Append(TempPoints[12].GainAdjustmentDAC);
+                s.Append(":");
 
-            s.Append("Index13=").Append(TempPoints[13].Index);
-            s.Append(":");
-            s.Append("ZeroAdjustmentDAC13=").Append(TempPoints[13].ZeroAdjustmentDAC);
-            s.Append(":");
-            s.Append("GainAdjustmentDAC13=").Append(TempPoints[13].GainAdjustmentDAC);
-            s.Append(":");
+                s.Append("Index13=").Append(TempPoints[13].Index);
+                s.Append(":");
+                s.Append("ZeroAdjustmentDAC13=").Append(TempPoints[13].ZeroAdjustmentDAC);
+                s.Append(":");
+                s.Append("GainAdjustmentDAC13=").Append(TempPoints[13].GainAdjustmentDAC);
+                s.Append(":");
 
-            s.Append("Index14=").Append(TempPoints[14].Index);
-            s.Append(":");
-            s.Append("ZeroAdjustmentDAC14=").Append(TempPoints[14].ZeroAdjustmentDAC);
-            s.Append(":");
-            s.Append("GainAdjustmentDAC14=").Append(TempPoints[14].GainAdjustmentDAC);
-            s.Append(":");
+                s.Append("Index14=").Append(TempPoints[14].Index);
+                s.Append(":");
+                s.Append("ZeroAdjustmentDAC14=").Append(TempPoints[14].ZeroAdjustmentDAC);
+                s.Append(":");
+                s.Append("GainAdjustmentDAC14=").Append(TempPoints[14].GainAdjustmentDAC);
+                s.Append(":");
 
-            s.Append("Index15=").Append(TempPoints[15].Index);
-            s.Append(":");
-            s.Append("ZeroAdjustmentDAC15=").Append(TempPoints[15].ZeroAdjustmentDAC);
-            s.Append(":");
-            s.Append("GainAdjustmentDAC15=").Append(TempPoints[15].GainAdjustmentDAC);
-            s.Append(":");
+                s.Append("Index15=").Append(TempPoints[15].Index);
+                s.Append(":");
+                s.Append("ZeroAdjustmentDAC15=").Append(TempPoints[15].ZeroAdjustmentDAC);
+                s.Append(":");
+                s.Append("GainAdjustmentDAC15=").Append(TempPoints[15].GainAdjustmentDAC);
+                s.Append(":");
 
-            s.Append("Index16=").Append(TempPoints[16].Index);
-            s.Append(":");
-            s.Append("ZeroAdjustmentDAC16=").Append(TempPoints[16].ZeroAdjustmentDAC);
-            s.Append(":");
-            s.Append("GainAdjustmentDAC16=").Append(TempPoints[16].GainAdjustmentDAC);
-            s.Append(":");
+                s.Append("Index16=").Append(TempPoints[16].Index);
+                s.Append(":");
+                s.Append("ZeroAdjustmentDAC16=").Append(TempPoints[16].ZeroAdjustmentDAC);
+                s.Append(":");
+                s.Append("GainAdjustmentDAC16=").Append(TempPoints[16].GainAdjustmentDAC);
+                s.Append(":");
+            }
 
             s.Append("controlSum2=").Append(controlSum2);
             s.Append(":");
@@ -1458,9 +1461,11 @@ namespace Oblador.PGASensor
                 result.controlSum2calc += tmp;
             }
             // These are the two words of the 0x7FFF marker. They belong to checksum 2 after the
-            // table.
+            // table, and so do the words after a shorter (3D) table up to checksum 2 at 122.
             result.controlSum2calc += reader.ReadUInt16();
             result.controlSum2calc += reader.ReadUInt16();
+            while (binaryData.Position < 122)
+                result.controlSum2calc += reader.ReadUInt16();
             result.controlSum2 = reader.ReadUInt16();
             result.controlSum2calc = (ushort)(0xffff - result.controlSum2calc);
 

@@ -52,9 +52,9 @@ namespace Oblador.PGASensor
         {
             var stream = new MemoryStream(length) { Position = 0 };
             BinaryWriter bw = new BinaryWriter(stream);
-            // Capacity equals length, so a length of 5 writes three words and the stream grows to
-            // 6 bytes; Position is left at the end, so callers must rewind before reading.
-            for (int i = 0; i < stream.Capacity; i += 2)
+            // A length of 5 writes three words, so the stream is 6 bytes; Position is left at the
+            // end, so callers must rewind before reading.
+            for (int i = 0; i < length; i += 2)
             {
                 bw.Write((ushort)0);
             }
@@ -69,7 +69,7 @@ namespace Oblador.PGASensor
         {
             var stream = new MemoryStream(length) { Position = 0 };
             BinaryWriter bw = new BinaryWriter(stream);
-            for (int i = 0; i < stream.Capacity; i += 2)
+            for (int i = 0; i < length; i += 2)
             {
                 bw.Write((ushort)0);
             }

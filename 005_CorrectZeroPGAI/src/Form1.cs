@@ -25,6 +25,9 @@ namespace CorrectZeroPGAI
         /// </summary>
         public void ShowData(PgaSensor ps)
         {
+            // The tabs start disabled until the first successful read, so nothing can be written
+            // before sensor data is loaded.
+            tabControl1.Enabled = true;
             lbTPnum.Text = "Номер ТП: " + ps.TpNumber.ToString();
             lbSensorType.Text = "Тип датчика: " + ps.DeviceType;
             lbZeroCount.Text = "Количество обнулений: " + ps.zeroCount.ToString();
@@ -69,11 +72,17 @@ namespace CorrectZeroPGAI
                     return;
 
             // Normalises both '.' and ',' to the current culture's separator, so "4,2" and "4.2"
-            // both parse as 4.2. Text that still isn't a number makes Convert throw
-            // FormatException.
+            // both parse as 4.2. Text that still isn't a number is reported and nothing is written.
             var localDecimalSeparator = System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
-            var current = System.Convert.ToDouble(localDecimalSeparator.Equals(".") ? tbCurrent.Text.Replace(",",localDecimalSeparator) : tbCurrent.Text.Replace(".",localDecimalSeparator));
-            var necessary = System.Convert.ToDouble(localDecimalSeparator.Equals(".") ? tbNecessary.Text.Replace(",", localDecimalSeparator) : tbNecessary.Text.Replace(".", localDecimalSeparator));
+            double current, necessary;
+            try {
+                current = System.Convert.ToDouble(localDecimalSeparator.Equals(".") ? tbCurrent.Text.Replace(",",localDecimalSeparator) : tbCurrent.Text.Replace(".",localDecimalSeparator));
+                necessary = System.Convert.ToDouble(localDecimalSeparator.Equals(".") ? tbNecessary.Text.Replace(",", localDecimalSeparator) : tbNecessary.Text.Replace(".", localDecimalSeparator));
+            }
+            catch{
+                MessageBox.Show("Некорректное значение", "Ошибка", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                return;
+            }
             // Passes the error in mA. For example, current 3.8 and necessary 4 gives +0.2.
             AutoCorrectZero.Invoke(necessary - current);
 
@@ -86,9 +95,6 @@ namespace CorrectZeroPGAI
 
         private void btnRead_Click(object sender, EventArgs e)
         {
-            // The tabs start disabled until the first read, so nothing can be written before
-            // sensor data is loaded.
-            tabControl1.Enabled = true;
             ReadAll.Invoke();
         }
 

@@ -137,8 +137,9 @@ namespace CorrectZeroPGAI
                 foreach (XmlNode _conf in _config.DocumentElement.ChildNodes)
                 {
                     // A child with no "name" attribute, or a non-element node such as a comment,
-                    // has a null attribute or collection here. The exception ends the loop early,
-                    // and the catch forces Russian even if English was already read.
+                    // is skipped.
+                    if (_conf.Attributes == null || _conf.Attributes.GetNamedItem("name") == null)
+                        continue;
                     if (_conf.Attributes.GetNamedItem("name").Value.Equals("lang"))
                     {
                         // The comparison is case-sensitive and exact, so "EN" or " en" selects

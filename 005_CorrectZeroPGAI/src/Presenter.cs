@@ -86,7 +86,7 @@ namespace CorrectZeroPGAI
             Do(sens => { 
                 Thread.Sleep(500);
                 sens.FirstTestData[0].Rtp = 520;
-                View.ShowData(sens);
+                View.Invoke(new MethodInvoker(() => View.ShowData(sens)));
             },"Чтение всей eeprom pga");
         }
 
@@ -94,11 +94,13 @@ namespace CorrectZeroPGAI
         {
             Do(sens => {
                 Thread.Sleep(500);
+                // A step that leaves the DAC range 0..65535 is refused before anything changes.
+                int zero = sens.TempPoints[0].ZeroAdjustmentDAC + Zero;
+                if (zero < 0 || zero > UInt16.MaxValue)
+                    throw new ApplicationException("Корректировка не возможна: ноль выходит за допустимые пределы.");
                 sens.zeroCount++;
                 sens.date = DateTime.Now.ToFileTime();
-                // The UInt16 cast wraps around, for example 2 - 4 gives 65534, and nothing here
-                // checks the range.
-                sens.TempPoints[0].ZeroAdjustmentDAC = (UInt16)(sens.TempPoints[0].ZeroAdjustmentDAC + Zero);
+                sens.TempPoints[0].ZeroAdjustmentDAC = (UInt16)zero;
                 sens.WriteAllChanges();
             },"Запись изменений");
         }

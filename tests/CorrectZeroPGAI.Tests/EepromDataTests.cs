@@ -30,6 +30,13 @@ namespace CorrectZeroPGAI.Tests
             var bytes = image.ToArray();
             bytes[20] ^= 1;
             Assert.Equal("Ошибка контрольной суммы 2", EepromData.Parse(new MemoryStream(bytes)).checkControlSum());
+
+            var data3D = new EepromData(true);
+            data3D.TempPoints[8].ZeroAdjustmentDAC = 30000;
+            var parsed3D = new EepromData(true);
+            parsed3D.ParseThis(data3D.getBinaryData());
+            Assert.Null(parsed3D.checkControlSum());
+            Assert.Equal(30000, parsed3D.TempPoints[8].ZeroAdjustmentDAC);
         }
 
         [Fact]

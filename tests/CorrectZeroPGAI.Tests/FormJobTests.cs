@@ -25,6 +25,17 @@ namespace CorrectZeroPGAI.Tests
                     Assert.Equal("1000", x.Text("tbKkvz"));
                     Assert.Equal("Возможная корректировка нуля: -0.800 +0.800 (0.000)", x.Text("lbZeroCorrect"));
                     Assert.Equal(3, ((DataGridView)x.Form.Controls.Find("dataGridView1", true)[0]).Rows.Count);
+
+                    // The refresh after a recalculation touches the window from its own thread only.
+                    Control.CheckForIllegalCrossThreadCalls = true;
+                    try
+                    {
+                        x.Form.UpCalc();
+                    }
+                    finally
+                    {
+                        Control.CheckForIllegalCrossThreadCalls = false;
+                    }
                 });
                 Assert.Empty(w.Boxes);
             }
@@ -68,6 +79,8 @@ namespace CorrectZeroPGAI.Tests
                 var w = Window.Run(x =>
                 {
                     x.Form.ReadAll();
+                    x.Type("tbCurrent", "");
+                    x.Click("btnCorrect_Click");
                     x.Type("tbCurrent", "3");
                     x.Click("btnCorrect_Click");
                     Assert.Equal(30000, pga.Word(18));
@@ -77,9 +90,10 @@ namespace CorrectZeroPGAI.Tests
                     x.Type("tbCurrent", "3.9");
                     x.Click("btnCorrect_Click");
                 });
-                Assert.Equal(2, w.Boxes.Count);
-                Assert.EndsWith("ноль выходит за допустимые пределы.", w.Boxes[0]);
-                Assert.StartsWith("Номер ТП подключенного датчика не соответствует", w.Boxes[1]);
+                Assert.Equal(3, w.Boxes.Count);
+                Assert.Equal("Некорректное значение", w.Boxes[0]);
+                Assert.EndsWith("ноль выходит за допустимые пределы.", w.Boxes[1]);
+                Assert.StartsWith("Номер ТП подключенного датчика не соответствует", w.Boxes[2]);
                 Assert.Equal(30000, pga.Word(18));
                 Assert.Equal(0, pga.Word(220));
             }
@@ -98,6 +112,17 @@ namespace CorrectZeroPGAI.Tests
                 });
                 Assert.Equal(30000 + 4 - 64, pga.Word(18));
                 Assert.Equal(2, pga.Word(220));
+            }
+            using (var pga = new Pga309(Pga309.Sample(d => d.TempPoints[0].ZeroAdjustmentDAC = 60)))
+            {
+                var w = Window.Run(x =>
+                {
+                    x.Form.ReadAll();
+                    x.Click("btnCoarseDown_Click");
+                });
+                Assert.EndsWith("ноль выходит за допустимые пределы.", Assert.Single(w.Boxes));
+                Assert.Equal(60, pga.Word(18));
+                Assert.Equal(0, pga.Word(220));
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO.Ports;
 using Oblador.Instrument;
 using Xunit;
@@ -20,6 +21,36 @@ namespace CorrectZeroPGAI.Tests
                 Assert.True(settings.EqualsTo(port));
                 port.DtrEnable = true;
                 Assert.False(settings.EqualsTo(port));
+            }
+        }
+
+        [Fact]
+        public void ThermostatArmConnectsOnItsPortAndChecksCablesOnTheVoltRange()
+        {
+            // A pseudo-terminal stands for the instrument's port and prints what was written to it.
+            // Nothing answers, so Initialize ends in the instrument's timeout and disconnects.
+            var port = Process.Start(new ProcessStartInfo("python3", "-")
+                { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
+            try
+            {
+                port.StandardInput.Write(
+                    "import os, pty, select\n" +
+                    "m, s = pty.openpty()\n" +
+                    "print(os.ttyname(s), flush=True)\n" +
+                    "text = b''\n" +
+                    "while b'SYST:LOC' not in text and select.select([m], [], [], 10)[0]: text += os.read(m, 256)\n" +
+                    "print(text.decode().replace('\\r', ''))\n");
+                port.StandardInput.Close();
+                var arm = new TermoStabARM(port.StandardOutput.ReadLine());
+
+                Assert.Equal("Agilent не отвечает", Assert.Throws<TimeoutException>(() => arm.Initialize()).Message);
+                Assert.Equal(new[] { "SYST:REM", "MEAS:VOLT:DC? 1,MAX, (@211:220,311:320)", "SYST:LOC" },
+                    port.StandardOutput.ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries));
+            }
+            finally
+            {
+                if (!port.HasExited)
+                    port.Kill();
             }
         }
 

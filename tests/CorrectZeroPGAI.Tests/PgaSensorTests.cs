@@ -162,6 +162,12 @@ namespace CorrectZeroPGAI.Tests
             Assert.True(second.Log[3].SetNull);
 
             Assert.Contains("не существует поля: Foo", Assert.Throws<Exception>(() => second.RestoreFromString("Foo=1")).Message);
+
+            var memory3D = new EepromData(true);
+            memory3D.TempPoints[8].GainAdjustmentDAC = 777;
+            var restored3D = new EepromData(true);
+            restored3D.RestoreFromString(memory3D.Serialize());
+            Assert.Equal(777, restored3D.TempPoints[8].GainAdjustmentDAC);
         }
     }
 }
