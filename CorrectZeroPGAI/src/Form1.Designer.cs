@@ -24,7 +24,7 @@ namespace CorrectZeroPGAI
         private System.Windows.Forms.TextBox tbKkvz;
         private System.Windows.Forms.Button btnWriteKkvz;
         private System.Windows.Forms.TabPage tabPage4;
-        private System.Windows.Forms.Button btnCalcFirstData;
+        private System.Windows.Forms.Button btnResetZero;
         private System.Windows.Forms.DataGridView dataGridView1;
         private System.Windows.Forms.DataGridViewTextBoxColumn Column1;
         private System.Windows.Forms.DataGridViewTextBoxColumn Column2;
@@ -75,7 +75,7 @@ namespace CorrectZeroPGAI
             this.tbKkvz = new System.Windows.Forms.TextBox();
             this.btnWriteKkvz = new System.Windows.Forms.Button();
             this.tabPage4 = new System.Windows.Forms.TabPage();
-            this.btnCalcFirstData = new System.Windows.Forms.Button();
+            this.btnResetZero = new System.Windows.Forms.Button();
             this.dataGridView1 = new System.Windows.Forms.DataGridView();
             this.Column1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Column2 = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -269,7 +269,7 @@ namespace CorrectZeroPGAI
             // 
             // tabPage4
             // 
-            this.tabPage4.Controls.Add(this.btnCalcFirstData);
+            this.tabPage4.Controls.Add(this.btnResetZero);
             this.tabPage4.Controls.Add(this.dataGridView1);
             this.tabPage4.Location = new System.Drawing.Point(4, 22);
             this.tabPage4.Name = "tabPage4";
@@ -279,15 +279,15 @@ namespace CorrectZeroPGAI
             this.tabPage4.Text = "Восстановление";
             this.tabPage4.UseVisualStyleBackColor = true;
             // 
-            // btnCalcFirstData
+            // btnResetZero
             // 
-            this.btnCalcFirstData.Location = new System.Drawing.Point(215, 6);
-            this.btnCalcFirstData.Name = "btnCalcFirstData";
-            this.btnCalcFirstData.Size = new System.Drawing.Size(139, 35);
-            this.btnCalcFirstData.TabIndex = 11;
-            this.btnCalcFirstData.Text = "Восстановить заводской нуль";
-            this.btnCalcFirstData.UseVisualStyleBackColor = true;
-            this.btnCalcFirstData.Click += new System.EventHandler(this.btnCalcFirstData_Click);
+            this.btnResetZero.Location = new System.Drawing.Point(215, 6);
+            this.btnResetZero.Name = "btnResetZero";
+            this.btnResetZero.Size = new System.Drawing.Size(139, 35);
+            this.btnResetZero.TabIndex = 11;
+            this.btnResetZero.Text = "Восстановить заводской нуль";
+            this.btnResetZero.UseVisualStyleBackColor = true;
+            this.btnResetZero.Click += new System.EventHandler(this.btnResetZero_Click);
             // 
             // dataGridView1
             // 

@@ -133,7 +133,7 @@ namespace CorrectZeroPGAI
             WriteKkvz.Invoke(val);
         }
 
-        private void btnCalcFirstData_Click(object sender, EventArgs e)
+        private void btnResetZero_Click(object sender, EventArgs e)
         {
             ResetZero.Invoke();
             

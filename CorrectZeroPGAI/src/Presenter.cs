@@ -90,12 +90,12 @@ namespace CorrectZeroPGAI
             },"Чтение всей eeprom pga");
         }
 
-        private void CorrectZero(int Zero)
+        private void CorrectZero(int step)
         {
             Do(sens => {
                 Thread.Sleep(500);
                 // A step that leaves the DAC range 0..65535 is refused before anything changes.
-                int zero = sens.TempPoints[0].ZeroAdjustmentDAC + Zero;
+                int zero = sens.TempPoints[0].ZeroAdjustmentDAC + step;
                 if (zero < 0 || zero > UInt16.MaxValue)
                     throw new ApplicationException("Корректировка не возможна: ноль выходит за допустимые пределы.");
                 sens.zeroCount++;

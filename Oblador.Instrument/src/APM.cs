@@ -52,7 +52,7 @@ namespace Oblador.Instrument
         /// <summary>
         /// Измерение напряжения питания 24В с выхода стабилизатора
         /// </summary>
-        protected const int cnMeasPowerFrmoCable = 211;
+        protected const int cnMeasPowerFromCable = 211;
 
         /// <summary>
         /// Измерение напряжения питания с выхода стабилизатора (3.3, 5 или 24В)
@@ -183,7 +183,7 @@ namespace Oblador.Instrument
 
                 // Builds "101:110,211", so values holds ten current-channel readings followed by
                 // channel 211 at index 10.
-                var channels = string.Concat(cnMeasureCurrent, ":", cnMeasureCurrent + 9, ",", cnMeasPowerFrmoCable);
+                var channels = string.Concat(cnMeasureCurrent, ":", cnMeasureCurrent + 9, ",", cnMeasPowerFromCable);
                 var values = agilent.GetVoltage(channels);
                 
                 LOG.Info("Напряжения на каналах " + channels + " - " + 
@@ -196,7 +196,7 @@ namespace Oblador.Instrument
                 if (values.Any(val => val > 0.05))
                 {
                     throw new Exception("Оключите жгуты. Напряжение на канале " +
-                                        (maxIndex > 9 ? cnMeasPowerFrmoCable : cnMeasureCurrent + maxIndex) + " - "
+                                        (maxIndex > 9 ? cnMeasPowerFromCable : cnMeasureCurrent + maxIndex) + " - "
                                         + values.Max());
                 }
                 #endregion
@@ -284,11 +284,11 @@ namespace Oblador.Instrument
         /// Измерение напряжения питания выходного с удлинительного кабеля
         /// </summary>
         /// <returns></returns>
-        public float MeasurePowerFrmoCable()
+        public float MeasurePowerFromCable()
         {
             agilent.Range = 50;
             agilent.Resolution = 0.0001f;
-            return agilent.GetVoltage(cnMeasPowerFrmoCable.ToString(CultureInfo.InvariantCulture))[0];
+            return agilent.GetVoltage(cnMeasPowerFromCable.ToString(CultureInfo.InvariantCulture))[0];
         }
 
         /// <summary>

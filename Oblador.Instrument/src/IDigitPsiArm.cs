@@ -45,7 +45,7 @@ namespace Oblador.Instrument
         /// Reads the supply at the end of the extension cable (channel 211) rather than at the
         /// regulator output.
         /// </summary>
-        float MeasurePowerFrmoCable();
+        float MeasurePowerFromCable();
     }
 
     public interface ICalibrateARM : IDigitPsiArm

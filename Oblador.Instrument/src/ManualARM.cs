@@ -85,7 +85,7 @@ namespace Oblador.Instrument
             return res;
         }
 
-        public float MeasurePowerFrmoCable()
+        public float MeasurePowerFromCable()
         {
             return MeasurePower();
         }

@@ -153,7 +153,7 @@ namespace CorrectZeroPGAI.Tests
                 var w = Window.Run(x =>
                 {
                     x.Form.ReadAll();
-                    x.Click("btnCalcFirstData_Click");
+                    x.Click("btnResetZero_Click");
                 });
                 Assert.Equal(new[] { "Восстановление нуля прошло успешно" }, w.Boxes);
                 Assert.Equal(30000, pga.Word(18));

@@ -11,7 +11,7 @@ namespace CorrectZeroPGAI.Tests
             var r4 = new Register4();
             r4.SetRegister(0xAA95);
             Assert.True(r4.OWD);
-            Assert.Equal(GO.g3, r4.G0);
+            Assert.Equal(GO.g3, r4.GO);
             Assert.True(r4.InputMux);
             Assert.Equal(GL.g16, r4.GL);
             Assert.Equal(CoarseOffsetAdjust.V_5, r4.OS);

@@ -155,7 +155,7 @@ namespace Oblador.PGASensor.Registers
         /// </summary>
         [Description("Выбор усиления выходного усилителя")]
         [Bits(12, len = 3)]
-        public GO G0;
+        public GO GO;
         /// <summary>
         /// Input Mux Control
         /// </summary>
