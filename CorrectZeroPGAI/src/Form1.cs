@@ -59,7 +59,6 @@ namespace CorrectZeroPGAI
         {
             InitializeComponent();
             
-            ReadAll = ReadAll;
             dataGridView1.AutoGenerateColumns = false;
         }
 

@@ -529,7 +529,7 @@ namespace Oblador.Instrument
         {
             agilent.Range = 50;
             agilent.Resolution = 0.00001f;
-            return agilent.GetVoltage("213")[0];
+            return agilent.GetVoltage(cnMeasPower.ToString(CultureInfo.InvariantCulture))[0];
         }
     }
 }

@@ -1078,7 +1078,7 @@ namespace Oblador.PGASensor
             stream.Position = 122;
             writer.Write(res);
             //Транспортировочный номер и серийный номер
-            res = CalcCheckSum(stream, 128, 169);
+            res = CalcCheckSum(stream, AuxDataPosition, 169);
             stream.Position = 170;
             writer.Write(res);
             // The sum is 16-bit and wraps, and the stored value is 0xFFFF minus the sum, as in
@@ -1143,7 +1143,7 @@ namespace Oblador.PGASensor
             calc = CalcCheckSum(stream, 16, 121);
             stream.Position = 122;
             if (calc != reader.ReadUInt16()) throw new PgaEepromChecksumException(ChecksumType.TempPoints);
-            calc = CalcCheckSum(stream, 128, 169);
+            calc = CalcCheckSum(stream, AuxDataPosition, 169);
             stream.Position = 170;
             if (calc != reader.ReadUInt16()) throw new PgaEepromChecksumException(ChecksumType.LogAndTpNum);
             stream.Position = 172; ushort summ = 0;
@@ -1205,7 +1205,7 @@ namespace Oblador.PGASensor
             // reads only the value 0 as "done".
             writer.Write(!PredvCalibr ? (ushort)0xffff : (ushort)0);
 
-            if (Log.Length != 4)
+            if (Log.Length != LogCount)
                 throw new PGAException("Неверная длинна лога");
 
             for (int i = 0; i < Log.Length; i++)
@@ -1469,7 +1469,7 @@ namespace Oblador.PGASensor
             result.controlSum2 = reader.ReadUInt16();
             result.controlSum2calc = (ushort)(0xffff - result.controlSum2calc);
 
-            binaryData.Position = 128;
+            binaryData.Position = AuxDataPosition;
             result.controlSum3calc = 0;
             tmp = reader.ReadUInt16();
             result.controlSum3calc += tmp;

@@ -25,37 +25,33 @@ namespace Oblador.PGASensor
         {
             // Runs on the BackgroundWorker thread and polls every 300 ms until cancellation is
             // requested. A failed read shows the exception text in place of the values.
-            var s = new Action(() =>
-                                   {
-                                       while (!backgroundWorker1.CancellationPending)
-                                       {
-                                           string text;
-                                           try
-                                           {
-                                               text = string.Format("TempADC = {0}\r\nZeroDAC = {1}\r\nGainDAC = {2}",
-                                                                    reader.ReadFromPGARegister(0),
-                                                                    reader.ReadFromPGARegister(1),
-                                                                    reader.ReadFromPGARegister(2)
-                                                                   );
-                                           }
-                                           catch (Exception exc)
-                                           {
-                                               text = exc.Message;
-                                           }
-                                           try
-                                           {
-                                               // An exception from Invoke, for example once the
-                                               // form's handle is gone, is ignored. The loop then
-                                               // ends at the next cancellation check.
-                                               Invoke(new MethodInvoker(() => label1.Text = text));
-                                           }
-                                           catch
-                                           {
-                                           }
-                                           Thread.Sleep(300);
-                                       }
-                                   });
-            s();
+            while (!backgroundWorker1.CancellationPending)
+            {
+                string text;
+                try
+                {
+                    text = string.Format("TempADC = {0}\r\nZeroDAC = {1}\r\nGainDAC = {2}",
+                                         reader.ReadFromPGARegister(0),
+                                         reader.ReadFromPGARegister(1),
+                                         reader.ReadFromPGARegister(2)
+                                        );
+                }
+                catch (Exception exc)
+                {
+                    text = exc.Message;
+                }
+                try
+                {
+                    // An exception from Invoke, for example once the
+                    // form's handle is gone, is ignored. The loop then
+                    // ends at the next cancellation check.
+                    Invoke(new MethodInvoker(() => label1.Text = text));
+                }
+                catch
+                {
+                }
+                Thread.Sleep(300);
+            }
         }
 
         private void RegsReader_FormClosing(object sender, FormClosingEventArgs e)

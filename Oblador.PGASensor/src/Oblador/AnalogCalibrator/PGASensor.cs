@@ -59,7 +59,7 @@ namespace Oblador.AnalogCalibrator {
             scale[2] = (65535 - ps.Log[1].ZeroAdjustmentDAC - zde[1]) / ps.Kkvz;
             // Current shift of the zero relative to firstkVz, in output units; it is the value
             // checked against the two bounds.
-            scale[1] = (double)((int)ps.TempPoints[0].ZeroAdjustmentDAC - ps.firstkVz) / ps.Kkvz;
+            scale[1] = (double)(ps.TempPoints[0].ZeroAdjustmentDAC - ps.firstkVz) / ps.Kkvz;
             double[] nominalRange = DeviceTypeToRange(ps.DeviceType);
             // Bounds are clamped to 5% of the nominal span. Example: a 4..20 type has span 16, so
             // the zero may move at most 0.8 either way.
@@ -430,7 +430,7 @@ namespace Oblador.AnalogCalibrator {
             WriteAllChanges();
             // The restore counts as successful when the written code is within one count of the
             // code read back.
-            return Math.Abs((int)memory.TempPoints[0].ZeroAdjustmentDAC - memory.readkVz()) < 2;
+            return Math.Abs(memory.TempPoints[0].ZeroAdjustmentDAC - memory.readkVz()) < 2;
         }
 
         /// <summary>
